@@ -1,0 +1,9 @@
+/// <summary>
+/// Abilities that ModeSwitch raises through onAbilityUse.
+/// </summary>
+public enum WavyAbilityType
+{
+    Xray,
+    EMP,
+    FTL
+}

@@ -54,7 +54,7 @@ public class LightConeDetector : MonoBehaviour
 		{
 			if (hit.collider == collider) 
 			{
-				Vector3 parentToColliderVector = parentEnemy.transform.position - collider.transform.position;
+				Vector3 parentToColliderVector = collider.transform.position - parentEnemy.transform.position;
 				float angle = Vector3.Angle (parentEnemy.transform.forward, parentToColliderVector.normalized);
 				// Suspicion falls off with angle: 0° gives 1, 10° gives 0.5, 30° gives 0.25.
 				parentEnemy.lightSuspicionLevel = 1 / ((angle / 10) + 1);

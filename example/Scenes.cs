@@ -73,7 +73,7 @@ public static class Scenes
         LevelLoader loader = Make("LevelLoader", singletons, typeof(LevelLoader)).GetComponent<LevelLoader>();
         Make("SpritesManager", singletons, typeof(SpritesManager)).GetComponent<SpritesManager>().uiIcons = new[] { Blank("LightIcon"), Blank("SoundIcon") };
         GameObject pool = Make("ObjectPool", singletons, typeof(ObjectPool));
-        GameObject sphere = Make("EmpBlastSphere", pool, typeof(SphereCollider), typeof(PoolItem), typeof(EmpBlastSphere));
+        GameObject sphere = Make("EmpBlastSphere", pool, typeof(SphereCollider), typeof(Rigidbody), typeof(PoolItem), typeof(EmpBlastSphere));
         sphere.SetActive(false);
         sphere.tag = "EMP";
         sphere.layer = LayerMask.NameToLayer("Ignore Raycast");

@@ -185,7 +185,8 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
 
-        /// <summary>Moves the bodies, then sends the trigger messages; colliders under one root don't touch.</summary>
+        /// <summary>Moves the bodies, then sends the trigger messages. As in Unity, a pair needs a Rigidbody on one
+        /// side; colliders under one root don't touch.</summary>
         internal static void Simulate(float dt)
         {
             foreach (Rigidbody body in EngineHost.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<Rigidbody>().ToArray())
@@ -194,7 +195,8 @@ namespace UnityEngine
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)
-                    if ((all[i].isTrigger || all[j].isTrigger) && all[i].transform.root != all[j].transform.root && Overlap(all[i], all[j]))
+                    if ((all[i].isTrigger || all[j].isTrigger) && (HasBody(all[i]) || HasBody(all[j]))
+                        && all[i].transform.root != all[j].transform.root && Overlap(all[i], all[j]))
                         now.Add((all[i], all[j]));
             foreach ((Collider a, Collider b) in now)
             {
@@ -204,6 +206,8 @@ namespace UnityEngine
             }
             touching = now;
         }
+
+        static bool HasBody(Collider c) => c.gameObject.GetComponentInParent<Rigidbody>() != null;
 
         static bool Overlap(Collider a, Collider b)
         {

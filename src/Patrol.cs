@@ -97,7 +97,7 @@ public class Patrol : MonoBehaviour
 		float b360 = b * 360.0f / distance;
 		float lerpResult = Mathf.LerpAngle(a360, b360, time);
 		lerpResult *= distance / 360.0f;
-		lerpResult %= distance;
+		lerpResult = Mathf.Repeat(lerpResult, distance);
 		return lerpResult;
 	}
 }

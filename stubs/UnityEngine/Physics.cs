@@ -41,7 +41,6 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point;
         public Vector3 normal;
         public float distance;
         public Collider collider;
@@ -181,7 +180,7 @@ namespace UnityEngine
             foreach (Collider c in Colliders())
                 if ((layerMask & (1 << c.gameObject.layer)) != 0 && !c.isTrigger
                     && c.Raycast(origin, d, out float distance, out Vector3 normal) && distance <= hitInfo.distance)
-                    hitInfo = new RaycastHit { point = origin + d * distance, normal = normal, distance = distance, collider = c };
+                    hitInfo = new RaycastHit { normal = normal, distance = distance, collider = c };
             return hitInfo.collider != null;
         }
 

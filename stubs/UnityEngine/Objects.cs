@@ -30,8 +30,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target) => ((GameObject)target).transform.root.gameObject.persistent = true;
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            EngineHost.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => EngineHost.ActiveComponents<T>().FirstOrDefault();
 
         /// <summary>Copies the object with its children and components under parent; references inside the copied
         /// hierarchy point at the copies.</summary>

@@ -3,7 +3,6 @@
 // the nearest hit; overlapping colliders, one of them a trigger, get OnTriggerEnter and then OnTriggerStay.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -170,14 +169,11 @@ namespace UnityEngine
     {
         internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static Collider[] Colliders() =>
-            EngineHost.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<Collider>().ToArray();
-
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
         {
             hitInfo = new RaycastHit { distance = maxDistance };
             Vector3 d = direction.normalized;
-            foreach (Collider c in Colliders())
+            foreach (Collider c in EngineHost.ActiveComponents<Collider>())
                 if ((layerMask & (1 << c.gameObject.layer)) != 0 && !c.isTrigger
                     && c.Raycast(origin, d, out float distance, out Vector3 normal) && distance <= hitInfo.distance)
                     hitInfo = new RaycastHit { normal = normal, distance = distance, collider = c };
@@ -188,13 +184,14 @@ namespace UnityEngine
         /// side; colliders under one root don't touch.</summary>
         internal static void Simulate(float dt)
         {
-            foreach (Rigidbody body in EngineHost.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<Rigidbody>().ToArray())
+            foreach (Rigidbody body in EngineHost.ActiveComponents<Rigidbody>())
                 body.Integrate(dt);
-            Collider[] all = Colliders();
+            Collider[] all = EngineHost.ActiveComponents<Collider>();
+            bool[] hasBody = Array.ConvertAll(all, c => c.gameObject.GetComponentInParent<Rigidbody>() != null);
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)
-                    if ((all[i].isTrigger || all[j].isTrigger) && (HasBody(all[i]) || HasBody(all[j]))
+                    if ((all[i].isTrigger || all[j].isTrigger) && (hasBody[i] || hasBody[j])
                         && all[i].transform.root != all[j].transform.root && Overlap(all[i], all[j]))
                         now.Add((all[i], all[j]));
             foreach ((Collider a, Collider b) in now)
@@ -205,8 +202,6 @@ namespace UnityEngine
             }
             touching = now;
         }
-
-        static bool HasBody(Collider c) => c.gameObject.GetComponentInParent<Rigidbody>() != null;
 
         static bool Overlap(Collider a, Collider b)
         {

@@ -29,7 +29,7 @@ public class Patrol : MonoBehaviour
         transform.position = new Vector3(result.x, transform.position.y, result.z);
 		
 		// Facing follows the direction of travel, so the tangent is flipped while heading back.
-		if (!increasing) {
+		if (increasing == robotEnemy.counterClockwise) {
 			tangent = -tangent;
 		}
 
@@ -49,7 +49,7 @@ public class Patrol : MonoBehaviour
         }
         else if (increasing)
         {
-            float normal = robotEnemy.currentDistanceAlongCurve - robotEnemy.curveBaseMath.GetDistance();
+            float normal = robotEnemy.currentDistanceAlongCurve - (robotEnemy.counterClockwise ? 0 : robotEnemy.curveBaseMath.GetDistance());
             normal = (normal < 0) ? -normal : normal;
             // Open paths ping-pong, and the direction flips once the guard is within 0.015 of an
             // end.
@@ -69,7 +69,7 @@ public class Patrol : MonoBehaviour
         }
         else
         {
-            float normal = robotEnemy.currentDistanceAlongCurve;
+            float normal = robotEnemy.currentDistanceAlongCurve - (robotEnemy.counterClockwise ? robotEnemy.curveBaseMath.GetDistance() : 0);
             normal = (normal < 0) ? -normal : normal;
             if (normal < 0.015f)
             {

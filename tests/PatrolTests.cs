@@ -34,10 +34,12 @@ public class PatrolTests : GameTest
         Assert.InRange(guard.transform.position.z, 1.5f, 2.5f);
     }
 
-    [Fact]
-    public void AnOpenCurveTurnsBackAtItsEndAndAgainAtItsStart()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)] // Issue 10, find 2
+    public void AnOpenCurveTurnsBackAtItsEndAndAgainAtItsStart(bool counterClockwise)
     {
-        RobotEnemy guard = Guard(false, false, 5, Vector3.zero, new Vector3(2, 0, 0));
+        RobotEnemy guard = Guard(false, counterClockwise, 5, Vector3.zero, new Vector3(2, 0, 0));
         List<float> distances = new List<float>();
         for (int frame = 0; frame < 400; frame++)
         {
@@ -59,6 +61,17 @@ public class PatrolTests : GameTest
             EngineHost.Step();
         Assert.Equal(distance, guard.currentDistanceAlongCurve, 2);
         Assert.True(Vector3.Distance(new Vector3(x, 0, z), guard.transform.position) < 0.01f);
+    }
+
+    [Theory] // Issue 10, finds 2 and 3
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ACounterClockwiseGuardWalksAndFacesBackward(bool closed)
+    {
+        RobotEnemy guard = Guard(closed, true, 5, new Vector3(-4, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 0, 8), new Vector3(-4, 0, 8));
+        EngineHost.Run(0.6f);
+        Assert.Equal(-0.6f, guard.transform.position.x, 2);
+        Assert.True(guard.transform.forward.x < -0.9f);
     }
 
     [Fact]

@@ -30,11 +30,11 @@ public class VELTEREL_Utilities
     /// Partial Fisher–Yates: each pick is swapped to the shrinking end, so no pick repeats.
     /// valuesPool is reordered. For a pool of 5 and maxRange 2, the first index comes from
     /// [minRange, 4] and the second from [minRange, 3]. Returns null when maxRange exceeds the pool
-    /// size.
+    /// size from minRange on.
     /// </summary>
     public static List<T> GetRandomUniqueValues<T>(int minRange, int maxRange, List<T> valuesPool)
     {
-        if (maxRange <= valuesPool.Count)
+        if (maxRange <= valuesPool.Count - minRange)
         {
             List<T> uniqueValues = new List<T>();
             int n = valuesPool.Count - 1;

@@ -24,6 +24,7 @@ public class UtilitiesTests : GameTest
         Assert.Equal(Enumerable.Range(0, 10), list.OrderBy(i => i));
         Assert.Equal(5, GetRandomUniqueValues(0, 5, list).Distinct().Count());
         Assert.Null(GetRandomUniqueValues(0, 11, list));
+        Assert.Null(GetRandomUniqueValues(5, 6, list)); // Issue 10, find 4: only indices 5-9 may be picked
         Assert.False(GetChance(0));
         Assert.True(GetChance(100));
     }

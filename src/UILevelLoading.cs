@@ -11,10 +11,12 @@ public class UILevelLoading : MonoBehaviour
     }
 
     /// <summary>
-    /// Fades in from transparent over 0.2 s, then calls callBack, which must not be null.
+    /// Stops a fade still running, fades in from transparent over 0.2 s, then calls callBack, which
+    /// must not be null.
     /// </summary>
     public void ShowLoading(Action callBack)
     {
+        LeanTween.cancel(gameObject);
         cg.alpha = 0;
         gameObject.SetActive(true);
         LeanTween.value(gameObject, (float val) =>

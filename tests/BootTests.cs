@@ -7,8 +7,8 @@ using Xunit;
 
 public class BootTests : GameTest
 {
-    [Fact] // Job 1: Boot
-    public void Job01_SplashInitsSingletonsInHierarchyOrderFillsTheBarThenLoadsMainMenu()
+    [Fact]
+    public void SplashInitsSingletonsInHierarchyOrderFillsTheBarThenLoadsMainMenu()
     {
         SceneManager.LoadScene("Splash");
         EngineHost.Step();

@@ -24,7 +24,7 @@ public class DetectionTests : GameTest
         return body;
     }
 
-    [Theory] // Issue 3
+    [Theory]
     [InlineData(0f, false, 1f)]
     [InlineData(10f, false, 0.5f)]
     [InlineData(0f, true, 0f)]
@@ -43,8 +43,8 @@ public class DetectionTests : GameTest
         Assert.Equal(expected, guard.lightSuspicionLevel, 3);
     }
 
-    [Fact] // Job 10: Detection
-    public void Job10_ConeIsSizedFromItsLightAndBothSuspicionsReachTheAnimator()
+    [Fact]
+    public void ConeIsSizedFromItsLightAndBothSuspicionsReachTheAnimator()
     {
         RobotEnemy guard = Guard();
         Assert.Equal(1000f, Find<LightConeDetector>().transform.localScale.z, 2);

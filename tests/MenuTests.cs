@@ -28,8 +28,8 @@ public class MenuTests : GameTest
         Assert.Equal("MainMenu", EngineHost.loadedScene);
     }
 
-    [Fact] // Job 2: Menu buttons load a level behind the loading screen
-    public void Job02_LoadFirstFadesTheLoadingScreenInLoadsLevel1AndFadesItOut()
+    [Fact]
+    public void LoadFirstFadesTheLoadingScreenInLoadsLevel1AndFadesItOut()
     {
         Boot(GameLevels.MainMenu);
         GameObject persistent = Find<PersistentObject>().gameObject;
@@ -106,8 +106,8 @@ public class MenuTests : GameTest
         Assert.Same(popup, pool.GetItemFromPool("UI", "Popup"));
     }
 
-    [Fact] // Job 11: UI animation
-    public void Job11_TheMenuSlidesAndFadesInAndHoverBobs()
+    [Fact]
+    public void TheMenuSlidesAndFadesInAndHoverBobs()
     {
         GameObject completed = null;
         UIAnimator.UIAnimatorEvent onComplete = go => completed = go;

@@ -18,8 +18,8 @@ public class PatrolTests : GameTest
         return robot;
     }
 
-    [Fact] // Job 9: Patrol
-    public void Job09_TheGuardPatrolsItsCurveAndLooksAroundAtAVertex()
+    [Fact]
+    public void TheGuardPatrolsItsCurveAndLooksAroundAtAVertex()
     {
         RobotEnemy guard = Guard(true, false, 5);
         Animator animator = guard.GetComponent<Animator>();
@@ -36,7 +36,7 @@ public class PatrolTests : GameTest
 
     [Theory]
     [InlineData(false)]
-    [InlineData(true)] // Issue 10, find 2
+    [InlineData(true)]
     public void AnOpenCurveTurnsBackAtItsEndAndAgainAtItsStart(bool counterClockwise)
     {
         RobotEnemy guard = Guard(false, counterClockwise, 5, Vector3.zero, new Vector3(2, 0, 0));
@@ -63,7 +63,7 @@ public class PatrolTests : GameTest
         Assert.True(Vector3.Distance(new Vector3(x, 0, z), guard.transform.position) < 0.01f);
     }
 
-    [Theory] // Issue 10, finds 2 and 3
+    [Theory]
     [InlineData(true)]
     [InlineData(false)]
     public void ACounterClockwiseGuardWalksAndFacesBackward(bool closed)

@@ -21,8 +21,8 @@ public class PlayerTests : GameTest
         Assert.Equal(sound ? "SoundIcon" : "LightIcon", Find<ModeSwitch>().SwitchButtonImg.sprite.name);
     }
 
-    [Fact] // Job 3: Mode switch
-    public void Job03_SpaceSwitchesToSoundModeAndSwitchModesBackToLight()
+    [Fact]
+    public void SpaceSwitchesToSoundModeAndSwitchModesBackToLight()
     {
         Boot(GameLevels.Level1);
         GameObject player = Find<PlayerAbilityListener>().gameObject;
@@ -35,8 +35,8 @@ public class PlayerTests : GameTest
         AssertMode(player, false);
     }
 
-    [Fact] // Job 4: X-ray
-    public void Job04_XrayHighlightsTheGuardCyanForTwoSeconds()
+    [Fact]
+    public void XrayHighlightsTheGuardCyanForTwoSeconds()
     {
         Boot(GameLevels.Level1);
         Highlighter highlighter = Find<Highlighter>();
@@ -48,8 +48,8 @@ public class PlayerTests : GameTest
         Assert.False(highlighter.isConstantOn);
     }
 
-    [Fact] // Job 5: EMP, with Disabled's enter and exit and the cooldown meter
-    public void Job05_EmpBlastDisablesTheGuardItReachesThenTheGuardRecovers()
+    [Fact]
+    public void EmpBlastDisablesTheGuardItReachesThenTheGuardRecovers()
     {
         Boot(GameLevels.Level1);
         RobotEnemy guard = Find<RobotEnemy>();
@@ -94,8 +94,8 @@ public class PlayerTests : GameTest
         Assert.Equal(new[] { WavyAbilityType.Xray, WavyAbilityType.EMP, WavyAbilityType.Xray }, used);
     }
 
-    [Fact] // Job 6: Light-mode movement
-    public void Job06_WPushesThePlayerWhichBouncesOffTheWallAndTheMouseTurnsIt()
+    [Fact]
+    public void WPushesThePlayerWhichBouncesOffTheWallAndTheMouseTurnsIt()
     {
         Boot(GameLevels.Level1);
         Rigidbody body = Find<PlayerAbilityListener>().rb;
@@ -110,8 +110,8 @@ public class PlayerTests : GameTest
         Assert.InRange(Mathf.Repeat(body.transform.eulerAngles.y - yaw, 360), 10, 90);
     }
 
-    [Fact] // Job 6: PlayerControl's plain W push
-    public void Job06_PlayerControlPushesForwardWhileWIsHeld()
+    [Fact]
+    public void PlayerControlPushesForwardWhileWIsHeld()
     {
         Boot(GameLevels.TestEffects);
         Hold(KeyCode.W, 1);
@@ -134,8 +134,8 @@ public class PlayerTests : GameTest
         Assert.Equal(expected, player.GetComponent<Rigidbody>().velocity.z, 3);
     }
 
-    [Fact] // Job 7: Sound-mode movement
-    public void Job07_SoundModeMovesWithWAndDAndTheSoundWaveGrowsWithSpeed()
+    [Fact]
+    public void SoundModeMovesWithWAndDAndTheSoundWaveGrowsWithSpeed()
     {
         Boot(GameLevels.Level1);
         Press(KeyCode.Space);
@@ -151,8 +151,8 @@ public class PlayerTests : GameTest
         Assert.True(body.transform.position.z > 1);
     }
 
-    [Fact] // Job 8: Camera
-    public void Job08_TheCameraFollowsThePlayersOffsetAndYaw()
+    [Fact]
+    public void TheCameraFollowsThePlayersOffsetAndYaw()
     {
         Boot(GameLevels.Level1);
         Transform player = Find<PlayerAbilityListener>().transform;

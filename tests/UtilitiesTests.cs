@@ -16,21 +16,21 @@ public class UtilitiesTests : GameTest
         return go;
     }
 
-    [Fact] // Job 12: Utilities, random
-    public void Job12_ShuffleKeepsTheItemsUniqueValuesAreDistinctAndChanceHoldsAtItsBounds()
+    [Fact]
+    public void ShuffleKeepsTheItemsUniqueValuesAreDistinctAndChanceHoldsAtItsBounds()
     {
         List<int> list = Enumerable.Range(0, 10).ToList();
         Assert.Same(list, ShuffleList(list));
         Assert.Equal(Enumerable.Range(0, 10), list.OrderBy(i => i));
         Assert.Equal(5, GetRandomUniqueValues(0, 5, list).Distinct().Count());
         Assert.Null(GetRandomUniqueValues(0, 11, list));
-        Assert.Null(GetRandomUniqueValues(5, 6, list)); // Issue 10, find 4: only indices 5-9 may be picked
+        Assert.Null(GetRandomUniqueValues(5, 6, list)); // only indices 5-9 may be picked
         Assert.False(GetChance(0));
         Assert.True(GetChance(100));
     }
 
-    [Fact] // Job 13: Utilities, 2D look-at
-    public void Job13_LookAt2DTurnsLocalUpTowardTheTarget()
+    [Fact]
+    public void LookAt2DTurnsLocalUpTowardTheTarget()
     {
         GameObject obj = Active("Obj");
         GameObject target = Active("Target");
@@ -49,8 +49,8 @@ public class UtilitiesTests : GameTest
         Assert.Equal(270f, child.transform.eulerAngles.z, 2);
     }
 
-    [Fact] // Job 14: Utilities, math
-    public void Job14_CirclePointsLerpEaseLineAndQuadraticRoots()
+    [Fact]
+    public void CirclePointsLerpEaseLineAndQuadraticRoots()
     {
         List<VELTEREL_Point> points = GetPointsOnACircle(4, 2);
         Assert.Equal(2f, points[1].y, 4);
@@ -68,8 +68,8 @@ public class UtilitiesTests : GameTest
         Assert.Equal(new[] { "Two Real Solutions: 2,1", "One Real Solution: -1", "Two Imaginary Solutions1" }, log.ToString().Split(Environment.NewLine).Take(3));
     }
 
-    [Fact] // Job 15: Utilities, UI and screen
-    public void Job15_CanvasLookupScreenScalingScreenPositionsAndParenting()
+    [Fact]
+    public void CanvasLookupScreenScalingScreenPositionsAndParenting()
     {
         GameObject canvas = Active("Canvas", null, typeof(Canvas), typeof(CanvasScaler));
         GameObject button = Active("Button", Active("Panel", canvas));
@@ -96,8 +96,8 @@ public class UtilitiesTests : GameTest
         Assert.Equal(Vector3.zero, button.transform.localPosition);
     }
 
-    [Fact] // Job 16: Utilities, conversions
-    public void Job16_SpriteTextureTextColourTimeAndSerializableConversions()
+    [Fact]
+    public void SpriteTextureTextColourTimeAndSerializableConversions()
     {
         Texture2D texture = new Texture2D(4, 2);
         texture.SetPixels(Enumerable.Range(0, 8).Select(i => new Color(i / 8f, 0, 0)).ToArray());

@@ -8,7 +8,7 @@ public class EmpBlastSphere : MonoBehaviour
 {
     public float blastSize = 10f;
 
-    public void Initalize()
+    public void Initialize()
     {
         LeanTween.value(gameObject, (float val) =>
         {

@@ -38,7 +38,7 @@ public class ModeSwitch : MonoBehaviour
         // starting mode.
         SwitchMode(WavyModeType.Light);
 
-        SetButtongIcon();
+        SetButtonIcon();
     }
 
     void Update()
@@ -62,10 +62,10 @@ public class ModeSwitch : MonoBehaviour
 
         currMode = mode;
 
-        SetButtongIcon();
+        SetButtonIcon();
     }
 
-    void SetButtongIcon()
+    void SetButtonIcon()
     {
         switch (currMode)
         {

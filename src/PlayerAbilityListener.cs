@@ -109,7 +109,7 @@ public class PlayerAbilityListener : MonoBehaviour {
         GameObject empBlastObj = Singleton<ObjectPool>.Instance.GetItemFromPool("EMP", "EmpBlastSphere");
         empBlastObj.transform.localScale = Vector3.zero;
         empBlastObj.transform.position = transform.position;
-        empBlastObj.GetComponent<EmpBlastSphere>().Initalize();
+        empBlastObj.GetComponent<EmpBlastSphere>().Initialize();
     }
 
 }

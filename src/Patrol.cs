@@ -49,11 +49,11 @@ public class Patrol : MonoBehaviour
         }
         else if (increasing)
         {
-            float normal = robotEnemy.currentDistanceAlongCurve - (robotEnemy.counterClockwise ? 0 : robotEnemy.curveBaseMath.GetDistance());
-            normal = (normal < 0) ? -normal : normal;
+            float distanceToEnd = robotEnemy.currentDistanceAlongCurve - (robotEnemy.counterClockwise ? 0 : robotEnemy.curveBaseMath.GetDistance());
+            distanceToEnd = (distanceToEnd < 0) ? -distanceToEnd : distanceToEnd;
             // Open paths ping-pong, and the direction flips once the guard is within 0.015 of an
             // end.
-            if (normal < 0.015f)
+            if (distanceToEnd < 0.015f)
             {
                 increasing = false;
             }
@@ -69,9 +69,9 @@ public class Patrol : MonoBehaviour
         }
         else
         {
-            float normal = robotEnemy.currentDistanceAlongCurve - (robotEnemy.counterClockwise ? robotEnemy.curveBaseMath.GetDistance() : 0);
-            normal = (normal < 0) ? -normal : normal;
-            if (normal < 0.015f)
+            float distanceToEnd = robotEnemy.currentDistanceAlongCurve - (robotEnemy.counterClockwise ? robotEnemy.curveBaseMath.GetDistance() : 0);
+            distanceToEnd = (distanceToEnd < 0) ? -distanceToEnd : distanceToEnd;
+            if (distanceToEnd < 0.015f)
             {
                 increasing = true;
             }

@@ -44,7 +44,7 @@ public class CharacterFollower : MonoBehaviour
 
         Vector3 newOffset = newForward + newRight + newUp;
 
-        Vector3 newCoordinates = new Vector3(playerTransform.position.x, playerTransform.position.y, playerTransform.position.z) + newOffset;
+        Vector3 newCoordinates = playerTransform.position + newOffset;
 
         Debug.DrawLine(playerTransform.position, newCoordinates, Color.red);
 
@@ -60,7 +60,6 @@ public class CharacterFollower : MonoBehaviour
     /// </summary>
     void lookAtObject()
     {
-        Quaternion lookatLocal = Quaternion.Euler(new Vector3(transform.eulerAngles.x, playerTransform.eulerAngles.y, transform.eulerAngles.z));
-        transform.rotation = lookatLocal;
+        transform.rotation = Quaternion.Euler(new Vector3(transform.eulerAngles.x, playerTransform.eulerAngles.y, transform.eulerAngles.z));
     }
 }

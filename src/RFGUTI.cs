@@ -159,8 +159,7 @@ public class VELTEREL_Utilities
             scaleY = scaler.referenceResolution.y / Screen.height;
         }
 
-        Vector2 scaledPos = new Vector2(pos.x * scaleX, pos.y * scaleY);
-        return scaledPos;
+        return new Vector2(pos.x * scaleX, pos.y * scaleY);
     }
 
     /// <summary>
@@ -227,8 +226,7 @@ public class VELTEREL_Utilities
     public static Byte[] ConvertToBytesUTF8(string str)
     {
         UTF8Encoding utf8 = new UTF8Encoding();
-        Byte[] encodedBytes = utf8.GetBytes(str);
-        return encodedBytes;
+        return utf8.GetBytes(str);
     }
 
     /// <summary> 
@@ -237,14 +235,12 @@ public class VELTEREL_Utilities
     public static String ConvertToStringUTF8(Byte[] bytes)
     {
         UTF8Encoding utf8 = new System.Text.UTF8Encoding();
-        String decodedString = utf8.GetString(bytes);
-        return decodedString;
+        return utf8.GetString(bytes);
     }
 
     public static String ConvertToStringBase64(Byte[] bytes)
     {
-        string str = System.Convert.ToBase64String(bytes);
-        return str;
+        return System.Convert.ToBase64String(bytes);
     }
 
     public static Byte[] ConvertToBytesBase64(string str)
@@ -287,8 +283,7 @@ public class VELTEREL_Utilities
     public static string GetSecondsInTimeFormat(double seconds)
     {
         TimeSpan t = TimeSpan.FromSeconds(seconds);
-        string time = string.Format("{0:D2}:{1:D2}:{2:D3}", t.Minutes, t.Seconds, t.Milliseconds);
-        return time;
+        return string.Format("{0:D2}:{1:D2}:{2:D3}", t.Minutes, t.Seconds, t.Milliseconds);
     }
 
     public static void SetParentForUIElement(GameObject parent, GameObject uielement)
@@ -348,8 +343,7 @@ public class VELTEREL_Utilities
     public static string colorToHex(Color32 color)
     {
         // Alpha is dropped; orange gives "FF8000".
-        string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-        return hex;
+        return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
     }
 
     /// <summary>
@@ -374,8 +368,7 @@ public class VELTEREL_Utilities
     public static float GetLinearlyInterpolatedYForX(float x, float x1, float y1, float x2, float y2)
     {
         // Straight line through (x1, y1) and (x2, y2). x outside that span extrapolates.
-        float y = y1 + (x - x1) * ((y2 - y1) / (x2 - x1));
-        return y;
+        return y1 + (x - x1) * ((y2 - y1) / (x2 - x1));
     }
 }
 

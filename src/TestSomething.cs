@@ -12,8 +12,5 @@ public class TestSomething : MonoBehaviour
         int fucks = UnityEngine.Random.Range(5, 1000);
 
         Debug.Log(string.Format("Take {0} fucks and enjoy", fucks));
-
-        int fully = fucks * fucks;
-
     }
 }

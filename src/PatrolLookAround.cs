@@ -4,11 +4,11 @@ public class PatrolLookAround : StateMachineBehaviour {
 
 	// OnStateEnter is called when a transition starts and the state machine starts to evaluate this state
 	override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
-		((animator.GetComponent(typeof(LookAround)) as LookAround)).enabled = true;
+		(animator.GetComponent(typeof(LookAround)) as LookAround).enabled = true;
 	}
 
 	// OnStateExit is called when a transition ends and the state machine finishes evaluating this state
 	override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
-		((animator.GetComponent(typeof(LookAround)) as LookAround)).enabled = false;
+		(animator.GetComponent(typeof(LookAround)) as LookAround).enabled = false;
 	}
 }

@@ -14,7 +14,7 @@ public class PersistentObject : MonoBehaviour {
     {
         // Every copy but the first found is destroyed, and that includes this one if it is not
         // first.
-        GameObject[] other_gos = GameObject.FindGameObjectsWithTag(Tags.TagValues[(int)Tags.GameTags.PersistentObject]);
+        GameObject[] other_gos = GameObject.FindGameObjectsWithTag(Tags.GetTagFor(Tags.GameTags.PersistentObject));
         if (other_gos.Length > 1)
         {
             for (int i = 1; i < other_gos.Length; i++)

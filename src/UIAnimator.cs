@@ -124,7 +124,7 @@ public class UIAnimator : MonoBehaviour
                     // For example, a height of 1920 gives y = 1960. Screen.height / 2 is integer
                     // division. All tweens ignore time scale, so panels still move while timeScale
                     // is 0.
-                    LeanTween.move(MainUIContainer, new Vector3(0, Screen.height / 2 + 1000, 00), speed)
+                    LeanTween.move(MainUIContainer, new Vector3(0, Screen.height / 2 + 1000, 0), speed)
                        .setOnComplete(callBack).setEase(exitSmoothingCurve).setIgnoreTimeScale(true);
                     LeanTween.color(focusBG.rectTransform, zeroAlpha, speed).setEase(exitSmoothingCurve).setIgnoreTimeScale(true);
                     break;

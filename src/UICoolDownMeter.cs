@@ -15,7 +15,7 @@ public class UICoolDownMeter : MonoBehaviour
     {
         if (abilityCooldown == WavyAbilityType.EMP)
         {
-            coolDownTime = 5;
+            coolDownTime = ModeSwitch.empCoolDownTime;
         }
 
         if (abilityCooldown == WavyAbilityType.FTL)
